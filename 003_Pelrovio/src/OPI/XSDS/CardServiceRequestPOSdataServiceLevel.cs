@@ -1,0 +1,18 @@
+using System;
+using System.Xml.Serialization;
+using System.Runtime.InteropServices;
+
+namespace OPI.XSDS
+{
+    /// <remarks/>
+	[ComVisible(true)]
+    [System.CodeDom.Compiler.GeneratedCodeAttribute("xsd", "2.0.50727.3038")]
+    [System.SerializableAttribute()]
+    [System.Xml.Serialization.XmlTypeAttribute(AnonymousType = true, Namespace = "http://www.nrf-arts.org/IXRetail/namespace")]
+    public enum CardServiceRequestPOSdataServiceLevel {
+        /// <remarks/>
+        S,
+        /// <remarks/>
+        F,
+    }
+}

@@ -1,0 +1,49 @@
+namespace OPI.XSDS
+{
+
+  /// <remarks/>
+  [System.CodeDom.Compiler.GeneratedCodeAttribute("xsd", "2.0.50727.3038")]
+  [System.SerializableAttribute()]
+  [System.Diagnostics.DebuggerStepThroughAttribute()]
+  [System.ComponentModel.DesignerCategoryAttribute("code")]
+  [System.Xml.Serialization.XmlTypeAttribute(AnonymousType=true, Namespace="http://www.nrf-arts.org/IXRetail/namespace")]
+  public partial class DeviceResponseGetSecurityInfoData {
+    
+    private DeviceResponseGetSecurityInfoDataResult resultField;
+    
+    private string kSNField;
+    
+    private string serialNumberField;
+    
+    /// <remarks/>
+    public DeviceResponseGetSecurityInfoDataResult Result {
+      get {
+        return this.resultField;
+      }
+      set {
+        this.resultField = value;
+      }
+    }
+    
+    /// <remarks/>
+    public string KSN {
+      get {
+        return this.kSNField;
+      }
+      set {
+        this.kSNField = value;
+      }
+    }
+    
+    /// <remarks/>
+    public string SerialNumber {
+      get {
+        return this.serialNumberField;
+      }
+      set {
+        this.serialNumberField = value;
+      }
+    }
+  }
+
+}

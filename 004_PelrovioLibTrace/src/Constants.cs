@@ -1,0 +1,9 @@
+namespace Pelrovio.Lib.Trace
+{
+    /// <summary>
+    /// Holds no members.
+    /// </summary>
+    public class Constants
+    {
+    }
+}
