@@ -59,7 +59,7 @@ namespace Pelrovio.Lib.Json
         /// <param name="objectToConvert">The object to convert to json.</param>
         /// <param name="converter">An optional json converter.</param>
         /// <returns>A json string representing the given object or null, when the object could not be serialized.</returns>
-        public static string ToJson<T>(T objectToConvert, JsonConverter converter=null)
+        public static string ToJson<T>(this T objectToConvert, JsonConverter converter=null)
         {
             try
             {
@@ -76,7 +76,7 @@ namespace Pelrovio.Lib.Json
             return null;
         }
 
-        public static string ToJsonPretty<T>(T objectToConvert)
+        public static string ToJsonPretty<T>(this T objectToConvert)
         {
             try
             {
@@ -88,7 +88,7 @@ namespace Pelrovio.Lib.Json
             }
             return null;
         }
-        public static string ToJsonPretty<T>(T objectToConvert,JsonConverter converter)
+        public static string ToJsonPretty<T>(this T objectToConvert,JsonConverter converter)
         {
             try
             {

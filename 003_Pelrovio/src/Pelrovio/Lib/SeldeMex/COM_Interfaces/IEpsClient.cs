@@ -45,5 +45,21 @@ namespace Pelrovio.Lib.SeldeMex.COM_Interfaces
         /// <param name="timeoutSeconds"></param>
         /// <returns></returns>
         IAsyncRequestStartInfo CardServiceRequestSIBSRefund(IRefundData requestData, int timeoutSeconds);
+
+        /// <summary>
+        /// Async Payment - Pay Services
+        /// </summary>
+        /// <param name="requestData"></param>
+        /// <param name="timeoutSeconds"></param>
+        /// <returns></returns>
+        IAsyncRequestStartInfo CardServiceRequestSIBSPayServices(IPayServicesData requestData, int timeoutSeconds);
+
+        /// <summary>
+        /// Async Service Request - accounting period operations
+        /// </summary>
+        /// <param name="requestData"></param>
+        /// <param name="timeoutSeconds"></param>
+        /// <returns></returns>
+        IAsyncRequestStartInfo ExecuteServiceRequest(IServiceRequest requestData, int timeoutSeconds);
     }
 }

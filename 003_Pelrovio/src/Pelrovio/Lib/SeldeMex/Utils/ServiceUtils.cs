@@ -57,7 +57,7 @@ namespace Pelrovio.Lib.SeldeMex.Utils
 
             // PeriodState arrives as text. "1" maps to Open, "0" to Closed, and anything else,
             // including null or " 1", maps to Unknown.
-            ServiceResponseOpenAccountingPeriodData data = new ServiceResponseOpenAccountingPeriodData
+            ServiceResponseOpenAccountingPeriodData periodData = new ServiceResponseOpenAccountingPeriodData
             {
                 MessageNumber = o.MessageNumber,
                 PeriodNumber = o.PeriodNumber,
@@ -66,10 +66,10 @@ namespace Pelrovio.Lib.SeldeMex.Utils
                 TpaNumber = o.TpaNumber,
                 TransactionDate = o.TransactionDate,
                 TransactionTime = o.TransactionTime,
-                PeriodState = (ESibsPeriodState)(o.PeriodState == "1" ? ESibsPeriodState.ESibsPeriodStateOpen : (o.PeriodState == "0" ? ESibsPeriodState.ESibsPeriodStateClosed : ESibsPeriodState.ESibsPeriodStateUnknown)),
+                PeriodState = (ESibsPeriodState)(o.PeriodState == "1" ? ESibsPeriodState.Opened : (o.PeriodState == "0" ? ESibsPeriodState.Closed : ESibsPeriodState.Unknown)),
                 FileId = o.FileId
             };
-            r.OpenAccountingPeriodData = data;
+            r.OpenAccountingPeriodData = periodData;
 
             return r;
         }
@@ -96,7 +96,7 @@ namespace Pelrovio.Lib.SeldeMex.Utils
                 return r;
             }
 
-            ServiceResponseCloseAccountingPeriodData data = new ServiceResponseCloseAccountingPeriodData
+            ServiceResponseCloseAccountingPeriodData periodData = new ServiceResponseCloseAccountingPeriodData
             {
                 MessageNumber = o.MessageNumber,
                 PeriodNumber = o.PeriodNumber,
@@ -113,11 +113,11 @@ namespace Pelrovio.Lib.SeldeMex.Utils
             // becoming an empty array. Callers must allow for that.
             if (o.CommissionsStatistics != null)
             {
-                data.TransactionTotalsByAcquirer =
+                periodData.TransactionTotalsByAcquirer =
                     new COM_Interfaces.IServiceResponseCloseAccountingPeriodDataTransactionTotalsDetailsData[o.CommissionsStatistics.Count];
                 for (int i = 0; i < o.CommissionsStatistics.Count; i++)
                 {
-                    data.TransactionTotalsByAcquirer[i] =
+                    periodData.TransactionTotalsByAcquirer[i] =
                         new ServiceResponseCloseAccountingPeriodDataTransactionTotalsDetailsData
                         {
                             Description = o.CommissionsStatistics[i].Description,
@@ -131,12 +131,12 @@ namespace Pelrovio.Lib.SeldeMex.Utils
 
             if (o.TransactionsStatistics != null)
             {
-                data.TransactionTotalsByType =
+                periodData.TransactionTotalsByType =
                     new COM_Interfaces.IServiceResponseCloseAccountingPeriodDataTransactionTypeTotalsData[o.TransactionsStatistics.Count];
 
                 for (int i = 0; i < o.TransactionsStatistics.Count; i++)
                 {
-                    data.TransactionTotalsByType[i] =
+                    periodData.TransactionTotalsByType[i] =
                         new ServiceResponseCloseAccountingPeriodDataTransactionTypeTotalsData
                         {
                             Description = o.TransactionsStatistics[i].Description,
@@ -147,7 +147,7 @@ namespace Pelrovio.Lib.SeldeMex.Utils
 
             }
 
-            r.CloseAccountingPeriodData = data;
+            r.CloseAccountingPeriodData = periodData;
 
             return r;
         }
@@ -230,8 +230,8 @@ namespace Pelrovio.Lib.SeldeMex.Utils
                 TransactionNumber = o.TransactionNumber,
                 MessageNumber = o.MessageNumber,
                 PeriodState = (ESibsPeriodState)(o.PeriodState == "1" ?
-                            ESibsPeriodState.ESibsPeriodStateOpen :
-                            (o.PeriodState == "0" ? ESibsPeriodState.ESibsPeriodStateClosed : ESibsPeriodState.ESibsPeriodStateUnknown))
+                            ESibsPeriodState.Opened :
+                            (o.PeriodState == "0" ? ESibsPeriodState.Closed : ESibsPeriodState.Unknown))
             };
             return r;
         }

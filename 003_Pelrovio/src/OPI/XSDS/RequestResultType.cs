@@ -1,0 +1,53 @@
+using System;
+using System.Xml.Serialization;
+
+namespace OPI.XSDS
+{
+    /// <remarks/>
+    [System.CodeDom.Compiler.GeneratedCodeAttribute("xsd", "2.0.50727.3038")]
+    [System.SerializableAttribute()]
+    [System.Xml.Serialization.XmlTypeAttribute(Namespace="http://www.nrf-arts.org/IXRetail/namespace")]
+    public enum RequestResultType {
+        /// <remarks/>
+        Success,
+        
+        /// <remarks/>
+        PartialFailure,
+        
+        /// <remarks/>
+        Failure,
+        
+        /// <remarks/>
+        DeviceUnavailable,
+        
+        /// <remarks/>
+        Busy,
+        
+        /// <remarks/>
+        LoggedOut,
+        
+        /// <remarks/>
+        Aborted,
+        
+        /// <remarks/>
+        TimedOut,
+        
+        /// <remarks/>
+        CommunicationError,
+        
+        /// <remarks/>
+        FormatError,
+        
+        /// <remarks/>
+        ParsingError,
+        
+        /// <remarks/>
+        ValidationError,
+        
+        /// <remarks/>
+        MissingMandatoryData,
+        
+        /// <remarks/>
+        UnknownCard,
+    }
+}
