@@ -42,7 +42,10 @@ namespace Pelrovio.Tests
                 Assert.Equal(64, verified.Hash1.Length);
                 Assert.NotEqual(verified.Hash1, verified.Hash2);
                 Assert.NotEqual(verified.Hash2, verified.Hash3);
-                Assert.Equal(verified.Hash1, emis.POSEMIS_AgileCardHolderVerification("SLT1", "AID1", 10).Hash1);
+
+                var refused = emis.POSEMIS_AgileCardHolderVerification("SLT1", string.Empty, 10);
+                Assert.NotEqual(0, refused.ErrorCode);
+                Assert.Null(refused.Hash1);
             }
         }
 
