@@ -1,6 +1,6 @@
 using System;
 using System.Collections;
-using System.Text;
+using Pelrovio.Lib.Payments.POS_SIBS;
 using Pelrovio.Lib.XmlRpc;
 
 namespace Pelrovio.Lib.Payments.GalpFrota
@@ -50,9 +50,8 @@ namespace Pelrovio.Lib.Payments.GalpFrota
             var response = new GalpFrota_PeriodOpenClose { ErrorCode = Convert.ToInt32(reply["result"]), ErrorMessage = string.Empty };
             if (response.ErrorCode != 0)
             {
-                response.ErrorMessage = (reply["data"] as Hashtable)?["client_message"] is byte[] message
-                    ? Encoding.GetEncoding("Windows-1252").GetString(message)
-                    : "ERRO DESCONHECIDO";
+                var data = reply["data"] as Hashtable;
+                response.ErrorMessage = data != null ? Helpers.DecodeBinaryDataString(data, "client_message") : "ERRO DESCONHECIDO";
             }
 
             return response;

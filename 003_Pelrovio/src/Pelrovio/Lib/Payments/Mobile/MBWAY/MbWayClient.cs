@@ -2,7 +2,7 @@ using System;
 using System.Collections;
 using System.Globalization;
 using System.Net;
-using System.Text;
+using Pelrovio.Lib.Payments.POS_SIBS;
 using Pelrovio.Lib.XmlRpc;
 
 namespace Pelrovio.Lib.Payments.Mobile.MBWAY
@@ -40,8 +40,8 @@ namespace Pelrovio.Lib.Payments.Mobile.MBWAY
                 ErrorDescription = message,
                 AuthorizationResponse = new MbWayAuthorizationResponse
                 {
-                    MechantOperationId = GetString(data, "merchant_operation_id"),
-                    PosId = GetString(data, "pos_id")
+                    MechantOperationId = Helpers.GetString(data, "merchant_operation_id"),
+                    PosId = Helpers.GetString(data, "pos_id")
                 }
             };
         }
@@ -64,8 +64,8 @@ namespace Pelrovio.Lib.Payments.Mobile.MBWAY
             {
                 ErrorCode = error,
                 Message = message,
-                MechantOperationId = GetString(data, "merchant_operation_id"),
-                PosId = GetString(data, "pos_id")
+                MechantOperationId = Helpers.GetString(data, "merchant_operation_id"),
+                PosId = Helpers.GetString(data, "pos_id")
             };
         }
 
@@ -74,26 +74,11 @@ namespace Pelrovio.Lib.Payments.Mobile.MBWAY
             return new Hashtable
             {
                 ["pos_id"] = posId,
-                ["amount"] = Cents(amount),
-                ["original_amount"] = Cents(originalAmount),
+                ["amount"] = Helpers.DecimalToSibsAmount(amount).ToString(CultureInfo.InvariantCulture),
+                ["original_amount"] = Helpers.DecimalToSibsAmount(originalAmount).ToString(CultureInfo.InvariantCulture),
                 ["merchant_operation_id"] = merchantOperationId,
                 ["description"] = description
             };
-        }
-
-        private static string Cents(decimal amount)
-        {
-            return Convert.ToInt32(amount * 100).ToString(CultureInfo.InvariantCulture);
-        }
-
-        private static string GetString(Hashtable data, string key)
-        {
-            return data?[key]?.ToString() ?? string.Empty;
-        }
-
-        private static string Decode(Hashtable data, string key)
-        {
-            return data?[key] is byte[] bytes ? Encoding.GetEncoding("Windows-1252").GetString(bytes) : string.Empty;
         }
 
         /// <summary>
@@ -112,14 +97,14 @@ namespace Pelrovio.Lib.Payments.Mobile.MBWAY
                 }
 
                 var data = reply["data"] as Hashtable;
-                var advice = Decode(data, "advice");
+                var advice = Helpers.DecodeBinaryDataString(data, "advice");
                 if (advice.Length > 0)
                 {
                     EvtAdvice?.Invoke(this, new MobilePaymentOperationAdvice { Message = advice });
                 }
 
                 error = (EMbWayError)Convert.ToInt32(reply["result"]);
-                message = Decode(data, "client_message");
+                message = Helpers.DecodeBinaryDataString(data, "client_message");
                 return data;
             }
             catch (WebException)
