@@ -86,9 +86,7 @@ namespace TerminalServices
             n.Period = n.Period % 999 + 1;
             n.Transactions.Clear();
             var now = DateTime.Now;
-            var data = n.Numbers();
-            data["transaction_date"] = now.ToString("yyyyMMdd", CultureInfo.InvariantCulture);
-            data["transaction_time"] = now.ToString("HHmmss", CultureInfo.InvariantCulture);
+            var data = n.Numbers(now);
             // The network's raw state: 0 is open.
             data["period_state"] = "0";
             data["receipt"] = Text(string.Format("{0}\nABERTURA DE PERIODO\nIdent. TPA: {1}\n{2:yyyy-MM-dd  HH:mm:ss}\nPer:{3:000}\n", n.Name, n.Tpa, now, n.Period));
@@ -153,9 +151,7 @@ namespace TerminalServices
 
             var transaction = new Transaction { Type = type, Cents = cents, Time = DateTime.Now };
             n.Transactions.Add(transaction);
-            var data = n.Numbers();
-            data["transaction_date"] = transaction.Time.ToString("yyyyMMdd", CultureInfo.InvariantCulture);
-            data["transaction_time"] = transaction.Time.ToString("HHmmss", CultureInfo.InvariantCulture);
+            var data = n.Numbers(transaction.Time);
             data["customer_receipt"] = Text(Receipt(n, transaction, "CLIENTE"));
             data["merchant_receipt"] = Text(Receipt(n, transaction, "COMERCIANTE"));
             foreach (DictionaryEntry hash in hashes)
@@ -188,9 +184,7 @@ namespace TerminalServices
             long commission = (long)Math.Round(Math.Abs(merchant) * CommissionRate, MidpointRounding.AwayFromZero);
             string signal = merchant < 0 ? "-" : "+";
             var now = DateTime.Now;
-            var data = n.Numbers();
-            data["transaction_date"] = now.ToString("yyyyMMdd", CultureInfo.InvariantCulture);
-            data["transaction_time"] = now.ToString("HHmmss", CultureInfo.InvariantCulture);
+            var data = n.Numbers(now);
             data["total_merchant_amount"] = Math.Abs(merchant).ToString(CultureInfo.InvariantCulture);
             data["total_amount_signal"] = signal;
             data["trx_details"] = details;
@@ -348,16 +342,26 @@ namespace TerminalServices
                 Tpa = tpa;
             }
 
-            public Hashtable Numbers()
+            /// <summary>
+            /// The terminal's numbers, with the transaction date and time when one is given.
+            /// </summary>
+            public Hashtable Numbers(DateTime? time = null)
             {
                 _messageNumber++;
-                return new Hashtable
+                var numbers = new Hashtable
                 {
                     ["tpa_number"] = Tpa,
                     ["period_number"] = Period.ToString("000", CultureInfo.InvariantCulture),
                     ["transaction_number"] = Transactions.Count.ToString("000", CultureInfo.InvariantCulture),
                     ["message_number"] = _messageNumber.ToString("000", CultureInfo.InvariantCulture)
                 };
+                if (time.HasValue)
+                {
+                    numbers["transaction_date"] = time.Value.ToString("yyyyMMdd", CultureInfo.InvariantCulture);
+                    numbers["transaction_time"] = time.Value.ToString("HHmmss", CultureInfo.InvariantCulture);
+                }
+
+                return numbers;
             }
 
             /// <summary>
