@@ -103,7 +103,7 @@ namespace Pelrovio.Lib.Trace
         private const string TraceInfoFct = "TraceInfo";
         private const string TraceVerboseFct = "TraceVerbose";
         private const string TraceExceptionFct = "TraceException";
-        private const string TraceOpiFct = "TraceOpi";
+        private const string TraceOpiFct = "TraceOPI";
         private const string TraceCfgFct = "TraceCfg";
         private const string TraceFccFct = "TraceFcc";
         private const string TraceFccJrn = "TraceJrn";
