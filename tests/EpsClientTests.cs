@@ -26,6 +26,9 @@ namespace Pelrovio.Tests
         {
             var unconfigured = new EpsClient();
             Assert.False(unconfigured.Initialize(null));
+            var service = "http://127.0.0.1:" + Terminal.FreePort() + "/";
+            Assert.False(unconfigured.Initialize(new ConnectionConfiguration { TerminalServicesServerAddress = service, LocalSystemAddress = "no sink" }));
+            Assert.True(unconfigured.Initialize(new ConnectionConfiguration { TerminalServicesServerAddress = service, LocalSystemAddress = "http://127.0.0.1:0/" }));
             Assert.True(unconfigured.Terminate());
 
             using (var terminal = new Terminal())

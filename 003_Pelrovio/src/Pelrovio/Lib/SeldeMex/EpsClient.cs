@@ -331,10 +331,17 @@ namespace Pelrovio.Lib.SeldeMex
             catch (Exception ex)
             {
                 Tracer.TraceException(ex);
+                // A terminal call that threw leaves no response, so the caller gets this error.
+                payload.PayloadResponse = payload.PayloadResponse ?? Json.ToJson(new CardServiceResponseEventArgs
+                {
+                    ErrorCode = SeldeMexGlobalError.ErrorExceptionHandlingRequest.ErrorCode,
+                    ErrorMessage = SeldeMexGlobalError.ErrorExceptionHandlingRequest.ErrorDescription,
+                    ErrorMessageIsNotBase64 = true
+                });
             }
 
             // Handled is returned even after an exception, so DoWork still raises a response
-            // event, carrying whatever PayloadResponse holds.
+            // event, carrying the response or the error above.
             return PayloadHandlerResult.Handled;
         }
 
@@ -1022,9 +1029,6 @@ namespace Pelrovio.Lib.SeldeMex
                 // A repeated Initialize only logs and still returns true.
                 if (_initialized != true)
                 {
-                    // The worker starts here and not in the constructor. Requests enqueued before
-                    // Initialize wait in the queue until this point.
-                    _processingThread.Start();
                     // An empty or null TerminalServicesServerAddress falls back to
                     // TerminalAddress.
                     _terminalClient = new TerminalClient(
@@ -1032,6 +1036,10 @@ namespace Pelrovio.Lib.SeldeMex
                             ? intializationData.TerminalAddress
                             : intializationData.TerminalServicesServerAddress,
                         intializationData.LocalSystemAddress);
+                    // The worker starts here, once the terminal client exists, and not in the
+                    // constructor. Requests enqueued before Initialize wait in the queue until
+                    // this point. A failed TerminalClient leaves it unstarted for a later call.
+                    _processingThread.Start();
                     _initialized = true;
                 }
                 else

@@ -33,6 +33,7 @@ namespace Pelrovio.Lib.SeldeMex
         }
         private static readonly byte[] EmptyStr = UTF8Encoding.UTF8.GetBytes(string.Empty);
         private ITerminalServices _client;
+        private int _clientTimeoutSeconds;
         private readonly ITerminalServicesNotificationSink _localSink;
         private readonly Uri _localUri;
         private bool _disposed;
@@ -114,8 +115,7 @@ namespace Pelrovio.Lib.SeldeMex
         }
 
         /// <summary>
-        /// The 120-second default applies only when no client is cached yet. Otherwise the existing
-        /// client is returned and assigned again unchanged.
+        /// Gets the client with the 120-second default timeout.
         /// </summary>
         private ITerminalServices GetClient()
         {
@@ -123,29 +123,31 @@ namespace Pelrovio.Lib.SeldeMex
         }
 
         /// <summary>
-        /// The client is created on the first call only, so its timeout and ServerUri are fixed
-        /// from then on. Later calls with another timeoutSeconds or a changed ServerUri reuse the
-        /// cached client as it is. For example, if GotoIdle runs first with 5 seconds, later
-        /// purchases through this client also use a 5000 ms client.
+        /// The cached client is reused while the timeout is the same; another timeoutSeconds
+        /// creates a new client from the current ServerUri. For example, a purchase after a
+        /// 5-second GotoIdle gets its own timeout, not 5000 ms. A changed ServerUri alone reuses
+        /// the cached client.
         /// </summary>
         private ITerminalServices GetClient(int timeoutSeconds)
         {
-            if (_client == null)
+            if (_client == null || _clientTimeoutSeconds != timeoutSeconds)
             {
                 _client = XmlRpcUtils.CreateClient<ITerminalServices>("TerminalServices", ServerUri, timeoutSeconds * 1000);
+                _clientTimeoutSeconds = timeoutSeconds;
             }
             return _client;
         }
 
         /// <summary>
-        /// serverUri is used only when no client is cached. Once one exists, it is returned
-        /// whatever address is passed.
+        /// serverUri is used only when no client is cached or the timeout differs. Otherwise the
+        /// cached client is returned whatever address is passed.
         /// </summary>
         private ITerminalServices GetClient(string serverUri, int timeoutSeconds)
         {
-            if (_client == null)
+            if (_client == null || _clientTimeoutSeconds != timeoutSeconds)
             {
                 _client = XmlRpcUtils.CreateClient<ITerminalServices>("TerminalServices", serverUri, timeoutSeconds * 1000);
+                _clientTimeoutSeconds = timeoutSeconds;
             }
             return _client;
         }
@@ -1025,8 +1027,7 @@ namespace Pelrovio.Lib.SeldeMex
                 request["qrcode"] = qrCode;
                 request["timeout"] = timeout;
                 // The transport waits 5 seconds longer than the on-screen timeout, so 30 gives 35,
-                // and the terminal can still answer after its own timeout. This applies only when
-                // no client is cached yet.
+                // and the terminal can still answer after its own timeout.
                 var terminal = GetClient(timeout + 5);
                 var result = terminal.DisplayQRCode(request);
 
@@ -1072,8 +1073,7 @@ namespace Pelrovio.Lib.SeldeMex
                 request["text"] = UTF8Encoding.UTF8.GetBytes(text);
                 request["beep"] = beep;
                 request["timeout"] = timeout;
-                // Same 5-second margin as in DisplayQRCode, and again only when no client is
-                // cached yet.
+                // Same 5-second margin as in DisplayQRCode.
                 var terminal = GetClient(timeout + 5);
                 var result = terminal.DisplayMessage(request);
 
@@ -1110,7 +1110,7 @@ namespace Pelrovio.Lib.SeldeMex
         {
             try
             {
-                // This short 5-second timeout takes effect only if this call creates the client.
+                // This short 5-second timeout applies to this call only.
                 var terminal = GetClient(5);
                 var result = terminal.GotoIdle();
 

@@ -49,7 +49,8 @@ namespace Pelrovio.Lib.SeldeMex.COM_Classes
                 new CardServiceResponseEventArgs()
                 {
                     ErrorCode = -700,
-                    ErrorMessage = jsonResponse
+                    ErrorMessage = jsonResponse,
+                    ErrorMessageIsNotBase64 = true
                 };
 
             ErrorCode = response.ErrorCode;
