@@ -115,7 +115,7 @@ namespace Pelrovio.Tests
         }
 
         [Fact]
-        public void NothingListening_PeriodOperationsAreCommErrors_PurchaseIsMinus8000()
+        public void NothingListening_PeriodOperationsAreCommErrors_PurchaseIsConnectFailure()
         {
             using (var pos = new Pos("http://127.0.0.1:" + Terminal.FreePort() + "/"))
             {
@@ -125,8 +125,8 @@ namespace Pelrovio.Tests
                 Assert.Equal(-2098, pos.Service(ServiceRequestType.SIBSGetPendingPeriodsData).ErrorCode);
 
                 var purchase = pos.Purchase(1m);
-                Assert.Equal(-8000, purchase.ErrorCode);
-                Assert.Equal("ERRO DE PROCESSAMENTO", purchase.ErrorMessage);
+                Assert.Equal((int)System.Net.WebExceptionStatus.ConnectFailure, purchase.ErrorCode);
+                Assert.Equal("ERRO DE COMUNICAÇÃO\r\n(ConnectFailure)", purchase.ErrorMessage);
             }
         }
     }

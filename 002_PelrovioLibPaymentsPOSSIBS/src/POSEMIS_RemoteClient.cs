@@ -74,8 +74,9 @@ namespace Pelrovio.Lib.Payments.POS_SIBS
         }
 
         /// <summary>
-        /// Returns null on any exception or on a reply without result or data. A failed result
-        /// still returns a response that carries the client message.
+        /// Returns null on a reply without result or data. A transport failure gives -2098 and any
+        /// other exception -2097, as in the period calls. A failed result still returns a response
+        /// that carries the client message.
         /// </summary>
         public POSSIBS_RemotePurchaseResponse POSEMIS_Purchase(decimal amount, string adviceSinkAddress, int adviceSinkPort, int timeoutSeconds, string agileSLT = "", string agileAID = "")
         {
@@ -207,8 +208,15 @@ namespace Pelrovio.Lib.Payments.POS_SIBS
                     }
                 }
             }
-            catch
+            catch (WebException ex)
             {
+                Tracer.TraceError(ex.Message);
+                return new POSSIBS_RemotePurchaseResponse { ErrorCode = -2098, ErrorMessage = "ERRO DE COMUNICAÇÃO" };
+            }
+            catch (Exception exc)
+            {
+                Tracer.TraceException(exc);
+                return new POSSIBS_RemotePurchaseResponse { ErrorCode = -2097, ErrorMessage = "ERRO A PROCESSAR RESPOSTA" };
             }
 
             return null;

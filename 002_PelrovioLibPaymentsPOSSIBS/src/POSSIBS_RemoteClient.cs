@@ -25,8 +25,8 @@ namespace Pelrovio.Lib.Payments.POS_SIBS
 
         /// <summary>
         /// Runs a card purchase on the remote terminal service. Returns null when the reply has no
-        /// "result" or when any exception is thrown, so null means there is no usable outcome.
-        /// Otherwise ErrorCode always carries the service's result code.
+        /// "result", so null means there is no usable outcome. An exception is traced and thrown
+        /// on to the caller. Otherwise ErrorCode always carries the service's result code.
         /// </summary>
         public POSSIBS_RemotePurchaseResponse POSSIBS_Purchase(
             decimal amount,
@@ -98,7 +98,7 @@ namespace Pelrovio.Lib.Payments.POS_SIBS
                         remotePurchaseResponse.TransactionDate = data["transaction_date"] as string ?? string.Empty;
                         remotePurchaseResponse.TransactionTime = data["transaction_time"] as string ?? string.Empty;
                         // Convert.ToInt32 gives 0 when "extra_info" is absent. It throws when the
-                        // value is not numeric, which lands in the outer catch and returns null.
+                        // value is not numeric, which the outer catch traces and throws on.
                         remotePurchaseResponse.A090 = Convert.ToInt32(data["extra_info"]);
 
                         if (!string.IsNullOrEmpty(remotePurchaseResponse.ClientReceipt))
@@ -167,15 +167,19 @@ namespace Pelrovio.Lib.Payments.POS_SIBS
                     return remotePurchaseResponse;
                 }
             }
-            catch { }
+            catch (Exception ex)
+            {
+                Tracer.TraceException(ex);
+                throw;
+            }
 
             return null;
         }
 
         /// <summary>
         /// Runs a refund for an earlier operation, named by posId, operationDate and operationTime.
-        /// Replies are handled the same way as in POSSIBS_Purchase. The method returns null when
-        /// the reply has no "result" or when any exception is thrown.
+        /// Replies and exceptions are handled the same way as in POSSIBS_Purchase. The method
+        /// returns null when the reply has no "result".
         /// </summary>
         public POSSIBS_RemoteRefundResponse POSSIBS_Refund(
             decimal amount,
@@ -297,15 +301,19 @@ namespace Pelrovio.Lib.Payments.POS_SIBS
                     return remoteRefundResponse;
                 }
             }
-            catch { }
+            catch (Exception ex)
+            {
+                Tracer.TraceException(ex);
+                throw;
+            }
 
             return null;
         }
 
         /// <summary>
-        /// Pays a service order given by entity and reference. Replies are handled the same way as
-        /// in POSSIBS_Purchase. The method returns null when the reply has no "result" or when any
-        /// exception is thrown.
+        /// Pays a service order given by entity and reference. Replies and exceptions are handled
+        /// the same way as in POSSIBS_Purchase. The method returns null when the reply has no
+        /// "result".
         /// </summary>
         public POSSIBS_RemotePayServicesResponse POSSIBS_PayServices(
             decimal amount,
@@ -421,7 +429,11 @@ namespace Pelrovio.Lib.Payments.POS_SIBS
                     return remotePayServicesResponse;
                 }
             }
-            catch { }
+            catch (Exception ex)
+            {
+                Tracer.TraceException(ex);
+                throw;
+            }
 
             return null;
         }
