@@ -60,35 +60,34 @@ namespace Pelrovio.Lib.SeldeMex.COM_Classes
                 response.ErrorDescription = jsonResponse;
             }
 
-            COM_Classes.CardAuthorizationServiceResponseEventArgs r = response;
             // A "BUSY" reply in any letter case replaces the description with a fixed text and
             // skips Base64 decoding. If FromJson returned null for it, the error code stays -700.
             if (jsonResponse.ToUpper().Equals("BUSY"))
             {
-                r.ErrorDescription = "Terminal Indisponível";
-                r.ErrorMessageIsNotBase64 = true;
+                response.ErrorDescription = "Terminal Indisponível";
+                response.ErrorMessageIsNotBase64 = true;
             }
 
-            ErrorCode = r.ErrorCode;
+            ErrorCode = response.ErrorCode;
 
-            if (r.ErrorMessageIsNotBase64)
+            if (response.ErrorMessageIsNotBase64)
             {
-                ErrorDescription = r.ErrorDescription;
+                ErrorDescription = response.ErrorDescription;
             } else
             {// Decode base64 to LATIN
                 try
                 {
                     // Example: "T2s=" decodes to "Ok". Each LF is widened to CRLF for the POS
                     // display.
-                    ErrorDescription = Encoding.GetEncoding("Latin1").GetString(Convert.FromBase64String(r.ErrorDescription)).Replace("\n", "\r\n");
+                    ErrorDescription = Encoding.GetEncoding("Latin1").GetString(Convert.FromBase64String(response.ErrorDescription)).Replace("\n", "\r\n");
                 }
                 catch
                 {// decode was not required
                     // Text that is not valid Base64, or is null, lands here and is kept unchanged.
-                    ErrorDescription = r.ErrorDescription;
+                    ErrorDescription = response.ErrorDescription;
                 }
             }
-            CardAuthorizationData = r.CardAuthorizationData;
+            CardAuthorizationData = response.CardAuthorizationData;
         }
 
         /// <summary>

@@ -18,15 +18,15 @@ namespace Pelrovio.Lib.SeldeMex.Utils
         /// Copies the request's identifying fields into a fresh response. Null strings become empty
         /// so COM callers never receive a null BSTR. PrivateData always starts empty.
         /// </summary>
-        public static ServiceResponse Build_ServiceResponse(ServiceRequest data)
+        public static ServiceResponse Build_ServiceResponse(ServiceRequest request)
         {
             return new ServiceResponse
             {
-                RequestType = data.RequestType,
-                POPID = data.POPID ?? string.Empty,
-                RequestID = data.RequestID ?? string.Empty,
-                ApplicationSender = data.ApplicationSender ?? string.Empty,
-                WorkstationID = data.WorkstationID ?? string.Empty,
+                RequestType = request.RequestType,
+                POPID = request.POPID ?? string.Empty,
+                RequestID = request.RequestID ?? string.Empty,
+                ApplicationSender = request.ApplicationSender ?? string.Empty,
+                WorkstationID = request.WorkstationID ?? string.Empty,
                 PrivateData = string.Empty
             };
         }
@@ -35,9 +35,9 @@ namespace Pelrovio.Lib.SeldeMex.Utils
         /// Maps an open-period reply. A null reply yields ErrorNoResponse, and a non-zero ErrorCode
         /// yields only the trimmed message. A null or empty message becomes an empty string.
         /// </summary>
-        public static ServiceResponse Build_ServiceResponse(ServiceRequest data, POSSIBS_AccountingPeriodOpenData o)
+        public static ServiceResponse Build_ServiceResponse(ServiceRequest request, POSSIBS_AccountingPeriodOpenData o)
         {
-            ServiceResponse r = Build_ServiceResponse(data);
+            ServiceResponse r = Build_ServiceResponse(request);
 
             if (o == null)
             {
@@ -57,7 +57,7 @@ namespace Pelrovio.Lib.SeldeMex.Utils
 
             // PeriodState arrives as text. "1" maps to Open, "0" to Closed, and anything else,
             // including null or " 1", maps to Unknown.
-            ServiceResponseOpenAccountingPeriodData periodData = new ServiceResponseOpenAccountingPeriodData
+            r.OpenAccountingPeriodData = new ServiceResponseOpenAccountingPeriodData
             {
                 MessageNumber = o.MessageNumber,
                 PeriodNumber = o.PeriodNumber,
@@ -66,10 +66,9 @@ namespace Pelrovio.Lib.SeldeMex.Utils
                 TpaNumber = o.TpaNumber,
                 TransactionDate = o.TransactionDate,
                 TransactionTime = o.TransactionTime,
-                PeriodState = (ESibsPeriodState)(o.PeriodState == "1" ? ESibsPeriodState.Opened : (o.PeriodState == "0" ? ESibsPeriodState.Closed : ESibsPeriodState.Unknown)),
+                PeriodState = o.PeriodState == "1" ? ESibsPeriodState.Opened : (o.PeriodState == "0" ? ESibsPeriodState.Closed : ESibsPeriodState.Unknown),
                 FileId = o.FileId
             };
-            r.OpenAccountingPeriodData = periodData;
 
             return r;
         }
@@ -78,9 +77,9 @@ namespace Pelrovio.Lib.SeldeMex.Utils
         /// Maps a close-period reply in the same way as the open overload. It adds per-acquirer and
         /// per-type totals when those lists are present.
         /// </summary>
-        public static ServiceResponse Build_ServiceResponse(ServiceRequest data, POSSIBS_AccountingPeriodCloseData o)
+        public static ServiceResponse Build_ServiceResponse(ServiceRequest request, POSSIBS_AccountingPeriodCloseData o)
         {
-            ServiceResponse r = Build_ServiceResponse(data);
+            ServiceResponse r = Build_ServiceResponse(request);
 
             if (o == null)
             {
@@ -156,9 +155,9 @@ namespace Pelrovio.Lib.SeldeMex.Utils
         /// Maps the pending-period lists. Each entry is run through the single-period overloads so
         /// the field mapping stays in one place.
         /// </summary>
-        public static ServiceResponse Build_ServiceResponse(ServiceRequest data, POSSIBS_PendingAccountingPeriodsData o)
+        public static ServiceResponse Build_ServiceResponse(ServiceRequest request, POSSIBS_PendingAccountingPeriodsData o)
         {
-            ServiceResponse r = Build_ServiceResponse(data);
+            ServiceResponse r = Build_ServiceResponse(request);
 
             if (o == null)
             {
@@ -186,14 +185,14 @@ namespace Pelrovio.Lib.SeldeMex.Utils
             // and that object is null for an item that failed, so the slot in the array is null.
             for (int i = 0; i < o.CloseAccountingPeriodsData.Count; i++)
             {
-                ServiceResponse r2 = Build_ServiceResponse(data, o.CloseAccountingPeriodsData[i]);
-                r.ResponseData_PendingAccountingPeriods.AccountingPeriodClosures[i] = r2.CloseAccountingPeriodData;
+                r.ResponseData_PendingAccountingPeriods.AccountingPeriodClosures[i] =
+                    Build_ServiceResponse(request, o.CloseAccountingPeriodsData[i]).CloseAccountingPeriodData;
             }
 
             for (int i = 0; i < o.OpenAccountingPeriodsData.Count; i++)
             {
-                ServiceResponse r3 = Build_ServiceResponse(data, o.OpenAccountingPeriodsData[i]);
-                r.ResponseData_PendingAccountingPeriods.AccountingPeriodOpens[i] = r3.OpenAccountingPeriodData;
+                r.ResponseData_PendingAccountingPeriods.AccountingPeriodOpens[i] =
+                    Build_ServiceResponse(request, o.OpenAccountingPeriodsData[i]).OpenAccountingPeriodData;
             }
 
             return r;
@@ -203,9 +202,9 @@ namespace Pelrovio.Lib.SeldeMex.Utils
         /// Maps a period-state check. The same "1"/"0"/other mapping as the open overload decides
         /// PeriodState.
         /// </summary>
-        public static ServiceResponse Build_ServiceResponse(ServiceRequest data, PossibsCheckPeriodStateData o)
+        public static ServiceResponse Build_ServiceResponse(ServiceRequest request, PossibsCheckPeriodStateData o)
         {
-            ServiceResponse r = Build_ServiceResponse(data);
+            ServiceResponse r = Build_ServiceResponse(request);
 
             if (o == null)
             {
@@ -214,12 +213,10 @@ namespace Pelrovio.Lib.SeldeMex.Utils
                 return r;
             }
 
-            // The error fields are read through the base response type, PossibsResponse.
-            PossibsResponse baseResponse = o;
-            r.ErrorCode = baseResponse.ErrorCode;
-            if (baseResponse.ErrorCode != 0)
+            r.ErrorCode = o.ErrorCode;
+            if (o.ErrorCode != 0)
             {
-                r.ErrorMessage = string.IsNullOrEmpty(baseResponse.ErrorMessage) ? string.Empty : baseResponse.ErrorMessage.Trim();
+                r.ErrorMessage = string.IsNullOrEmpty(o.ErrorMessage) ? string.Empty : o.ErrorMessage.Trim();
                 return r;
             }
 
@@ -229,9 +226,9 @@ namespace Pelrovio.Lib.SeldeMex.Utils
                 PeriodNumber = o.PeriodNumber,
                 TransactionNumber = o.TransactionNumber,
                 MessageNumber = o.MessageNumber,
-                PeriodState = (ESibsPeriodState)(o.PeriodState == "1" ?
+                PeriodState = o.PeriodState == "1" ?
                             ESibsPeriodState.Opened :
-                            (o.PeriodState == "0" ? ESibsPeriodState.Closed : ESibsPeriodState.Unknown))
+                            (o.PeriodState == "0" ? ESibsPeriodState.Closed : ESibsPeriodState.Unknown)
             };
             return r;
         }
@@ -240,9 +237,9 @@ namespace Pelrovio.Lib.SeldeMex.Utils
         /// The remaining two overloads carry no payload. The result is only the request echo plus
         /// the error code and message.
         /// </summary>
-        public static ServiceResponse Build_ServiceResponse(ServiceRequest data, POSEMIS_AgileResponse o)
+        public static ServiceResponse Build_ServiceResponse(ServiceRequest request, POSEMIS_AgileResponse o)
         {
-            ServiceResponse r = Build_ServiceResponse(data);
+            ServiceResponse r = Build_ServiceResponse(request);
 
             if (o == null)
             {
@@ -261,9 +258,9 @@ namespace Pelrovio.Lib.SeldeMex.Utils
             return r;
         }
 
-        public static ServiceResponse Build_ServiceResponse(ServiceRequest data, GalpFrota_PeriodOpenClose o)
+        public static ServiceResponse Build_ServiceResponse(ServiceRequest request, GalpFrota_PeriodOpenClose o)
         {
-            ServiceResponse r = Build_ServiceResponse(data);
+            ServiceResponse r = Build_ServiceResponse(request);
             if (o == null)
             {
                 r.ErrorCode = SeldeMexGlobalError.ErrorNoResponse.ErrorCode;
