@@ -27,17 +27,16 @@ namespace Pelrovio.Lib.Payments.POS_SIBS
         /// </summary>
         public POSEMIS_AgileResponse POSEMIS_AgileCardHolderVerification(string SLT, string AID, int timeoutSeconds)
         {
-            POSEMIS_AgileResponse ans;
             try
             {
-                var h = new Hashtable {
+                var request = new Hashtable {
                     ["SLT"] = SLT,
                     ["AID"] = AID
                 };
 
                 // Five seconds are added so the terminal's own timeout can pass before the
                 // transport gives up.
-                Hashtable res = this.GetClient(timeoutSeconds + 5).EMISAgileCardHolderVerify(h);
+                Hashtable res = this.GetClient(timeoutSeconds + 5).EMISAgileCardHolderVerify(request);
 
                 if (res == null || res["result"] == null)
                 {
@@ -53,7 +52,7 @@ namespace Pelrovio.Lib.Payments.POS_SIBS
 
                 if (opData != null)
                 {
-                    ans = new POSEMIS_AgileResponse
+                    return new POSEMIS_AgileResponse
                     {
                         ErrorCode = 0,
                         ErrorMessage = string.Empty,
@@ -61,8 +60,6 @@ namespace Pelrovio.Lib.Payments.POS_SIBS
                         Hash2 = opData["hash2"] as string ?? string.Empty,
                         Hash3 = opData["hash3"] as string ?? string.Empty
                     };
-
-                    return ans;
                 }
             }
             catch
@@ -82,30 +79,30 @@ namespace Pelrovio.Lib.Payments.POS_SIBS
         {
             try
             {
-                var h = new Hashtable {
+                var request = new Hashtable {
                     ["amount"] = Helpers.DecimalToSibsAmount(amount).ToString(System.Globalization.CultureInfo.InvariantCulture)
                 };
-                Tracer.TraceInfo("POSEMIS_Purchase: [amount]=({0})", h["amount"] ?? string.Empty);
-                h["advice_sink_address"] = adviceSinkAddress;
-                Tracer.TraceInfo("POSEMIS_Purchase: [advice_sink_address]=({0})", h["advice_sink_address"] ?? string.Empty);
-                h["advice_sink_port"] = adviceSinkPort.ToString(System.Globalization.CultureInfo.InvariantCulture);
-                Tracer.TraceInfo("POSEMIS_Purchase: [advice_sink_port]=({0})", h["advice_sink_port"] ?? string.Empty);
+                Tracer.TraceInfo("POSEMIS_Purchase: [amount]=({0})", request["amount"] ?? string.Empty);
+                request["advice_sink_address"] = adviceSinkAddress;
+                Tracer.TraceInfo("POSEMIS_Purchase: [advice_sink_address]=({0})", request["advice_sink_address"] ?? string.Empty);
+                request["advice_sink_port"] = adviceSinkPort.ToString(System.Globalization.CultureInfo.InvariantCulture);
+                Tracer.TraceInfo("POSEMIS_Purchase: [advice_sink_port]=({0})", request["advice_sink_port"] ?? string.Empty);
 
                 // SLT and AID are sent only when non-empty, so a plain purchase sends only the
                 // amount and the advice sink.
                 if (string.IsNullOrEmpty(agileSLT) == false)
                 {
-                    h["SLT"] = agileSLT;
-                    Tracer.TraceInfo("POSEMIS_Purchase: [SLT]=({0})", h["SLT"] ?? string.Empty);
+                    request["SLT"] = agileSLT;
+                    Tracer.TraceInfo("POSEMIS_Purchase: [SLT]=({0})", request["SLT"] ?? string.Empty);
                 }
 
                 if (string.IsNullOrEmpty(agileAID) == false)
                 {
-                    h["AID"] = agileAID;
-                    Tracer.TraceInfo("POSEMIS_Purchase: [AID]=({0})", h["AID"] ?? string.Empty);
+                    request["AID"] = agileAID;
+                    Tracer.TraceInfo("POSEMIS_Purchase: [AID]=({0})", request["AID"] ?? string.Empty);
                 }
 
-                Hashtable res = this.GetClient(timeoutSeconds + 5).EMISPurchase(h);
+                Hashtable res = this.GetClient(timeoutSeconds + 5).EMISPurchase(request);
 
                 if (res != null && res["result"] != null)
                 {
@@ -122,24 +119,24 @@ namespace Pelrovio.Lib.Payments.POS_SIBS
                             return new POSSIBS_RemotePurchaseResponse { ErrorCode = Convert.ToInt32(res["result"]), ErrorMessage = clntMessage };
                         }
 
-                        var a = new POSSIBS_RemotePurchaseResponse();
+                        var purchaseResponse = new POSSIBS_RemotePurchaseResponse();
 
-                        a.ClientReceipt = Helpers.DecodeBinaryDataString(opData, "customer_receipt");
-                        a.MerchantReceipt = Helpers.DecodeBinaryDataString(opData, "merchant_receipt");
-                        a.TpaNumber = Helpers.GetString(opData, "tpa_number");
-                        a.PeriodNumber = Helpers.GetString(opData, "period_number");
-                        a.TransactionNumber = Helpers.GetString(opData, "transaction_number");
-                        a.TransactionDate = Helpers.GetString(opData, "transaction_date");
-                        a.TransactionTime = Helpers.GetString(opData, "transaction_time");
+                        purchaseResponse.ClientReceipt = Helpers.DecodeBinaryDataString(opData, "customer_receipt");
+                        purchaseResponse.MerchantReceipt = Helpers.DecodeBinaryDataString(opData, "merchant_receipt");
+                        purchaseResponse.TpaNumber = Helpers.GetString(opData, "tpa_number");
+                        purchaseResponse.PeriodNumber = Helpers.GetString(opData, "period_number");
+                        purchaseResponse.TransactionNumber = Helpers.GetString(opData, "transaction_number");
+                        purchaseResponse.TransactionDate = Helpers.GetString(opData, "transaction_date");
+                        purchaseResponse.TransactionTime = Helpers.GetString(opData, "transaction_time");
                         // The extra_info value is parsed as a string; anything else gives 0.
-                        a.A090 = Helpers.GetInt32(opData, "extra_info");
-                        a.AgileHash1 = Helpers.GetString(opData, "hash1");
-                        a.AgileHash2 = Helpers.GetString(opData, "hash2");
-                        a.AgileHash3 = Helpers.GetString(opData, "hash3");
+                        purchaseResponse.A090 = Helpers.GetInt32(opData, "extra_info");
+                        purchaseResponse.AgileHash1 = Helpers.GetString(opData, "hash1");
+                        purchaseResponse.AgileHash2 = Helpers.GetString(opData, "hash2");
+                        purchaseResponse.AgileHash3 = Helpers.GetString(opData, "hash3");
 
                         // The fields parsed from the receipt below overwrite the values the server
                         // sent for TPA, period, transaction, date and time.
-                        if (string.IsNullOrEmpty(a.ClientReceipt) == false)
+                        if (string.IsNullOrEmpty(purchaseResponse.ClientReceipt) == false)
                         {
                             try
                             {
@@ -148,75 +145,75 @@ namespace Pelrovio.Lib.Payments.POS_SIBS
                                 // The TPA number is the 8 characters after the label. When the
                                 // label is missing, the date slice below starts at index 7 and
                                 // will usually fail.
-                                var index = a.ClientReceipt.IndexOf(separator, StringComparison.Ordinal);
-                                a.TpaNumber = index < 0 ? string.Empty : a.ClientReceipt.Substring(index + separator.Length, 8);
+                                var index = purchaseResponse.ClientReceipt.IndexOf(separator, StringComparison.Ordinal);
+                                purchaseResponse.TpaNumber = index < 0 ? string.Empty : purchaseResponse.ClientReceipt.Substring(index + separator.Length, 8);
                                 var previousIndex = index + separator.Length + 8;
 
                                 // Acquire Period Number from result string
                                 separator = "Per:";
                                 // The period number is 3 characters after "Per:". This index also
                                 // marks where the date-time text ends.
-                                index = a.ClientReceipt.IndexOf(separator, StringComparison.Ordinal);
-                                a.PeriodNumber = index < 0 ? string.Empty : a.ClientReceipt.Substring(index + separator.Length, 3);
+                                index = purchaseResponse.ClientReceipt.IndexOf(separator, StringComparison.Ordinal);
+                                purchaseResponse.PeriodNumber = index < 0 ? string.Empty : purchaseResponse.ClientReceipt.Substring(index + separator.Length, 3);
                                 var periodIndex = index;
 
                                 // Acquire Transaction Number from result string
                                 separator = "Tra:";
                                 // Receipts may label the transaction as "Tra:" or "Tr:", so both
                                 // are tried.
-                                index = a.ClientReceipt.IndexOf(separator, StringComparison.Ordinal);
+                                index = purchaseResponse.ClientReceipt.IndexOf(separator, StringComparison.Ordinal);
                                 if (index == -1)
                                 {
                                     separator = "Tr:";
-                                    index = a.ClientReceipt.IndexOf(separator, StringComparison.Ordinal);
+                                    index = purchaseResponse.ClientReceipt.IndexOf(separator, StringComparison.Ordinal);
                                 }
 
-                                a.TransactionNumber = index < 0 ? string.Empty : a.ClientReceipt.Substring(index + separator.Length, 3);
+                                purchaseResponse.TransactionNumber = index < 0 ? string.Empty : purchaseResponse.ClientReceipt.Substring(index + separator.Length, 3);
 
                                 // Acquire Transaction Date and Time from result string
-                                string tranDateTime = a.ClientReceipt.Substring(previousIndex, periodIndex - previousIndex).Trim(new[] { '\n' });
+                                string tranDateTime = purchaseResponse.ClientReceipt.Substring(previousIndex, periodIndex - previousIndex).Trim(new[] { '\n' });
                                 // The slice between the TPA number and "Per:" is expected in a
                                 // layout such as "YYYY-MM-DD  HH:MM:SS". Date parts come from
                                 // offsets 0, 5 and 8, and time parts from 12, 15 and 18, giving
                                 // YYYYMMDD and HHMMSS.
-                                a.TransactionDate = tranDateTime.Substring(0, 4) + tranDateTime.Substring(5, 2) + tranDateTime.Substring(8, 2);
-                                a.TransactionTime = tranDateTime.Substring(12, 2) + tranDateTime.Substring(15, 2) + tranDateTime.Substring(18, 2);
+                                purchaseResponse.TransactionDate = tranDateTime.Substring(0, 4) + tranDateTime.Substring(5, 2) + tranDateTime.Substring(8, 2);
+                                purchaseResponse.TransactionTime = tranDateTime.Substring(12, 2) + tranDateTime.Substring(15, 2) + tranDateTime.Substring(18, 2);
                             }
                             catch
                             {
                                 // Any parse failure replaces all five receipt fields with zero
                                 // placeholders, including fields already parsed.
-                                a.TpaNumber = "00000000";
-                                a.PeriodNumber = "000";
-                                a.TransactionNumber = "000";
-                                a.TransactionDate = "00000000";
-                                a.TransactionTime = "000000";
+                                purchaseResponse.TpaNumber = "00000000";
+                                purchaseResponse.PeriodNumber = "000";
+                                purchaseResponse.TransactionNumber = "000";
+                                purchaseResponse.TransactionDate = "00000000";
+                                purchaseResponse.TransactionTime = "000000";
                             }
                         }
                         else
                         {
                             // Without a receipt, the server-supplied values are also replaced with
                             // zero placeholders.
-                            a.TpaNumber = "00000000";
-                            a.PeriodNumber = "000";
-                            a.TransactionNumber = "000";
-                            a.TransactionDate = "00000000";
-                            a.TransactionTime = "000000";
+                            purchaseResponse.TpaNumber = "00000000";
+                            purchaseResponse.PeriodNumber = "000";
+                            purchaseResponse.TransactionNumber = "000";
+                            purchaseResponse.TransactionDate = "00000000";
+                            purchaseResponse.TransactionTime = "000000";
                         }
 
-                        return a;
+                        return purchaseResponse;
                     }
                 }
             }
             catch (WebException ex)
             {
                 Tracer.TraceError(ex.Message);
-                return new POSSIBS_RemotePurchaseResponse { ErrorCode = -2098, ErrorMessage = "ERRO DE COMUNICAÇÃO" };
+                return new POSSIBS_RemotePurchaseResponse { ErrorCode = PossibsResponse.CommError.ErrorCode, ErrorMessage = PossibsResponse.CommError.ErrorMessage };
             }
             catch (Exception exc)
             {
                 Tracer.TraceException(exc);
-                return new POSSIBS_RemotePurchaseResponse { ErrorCode = -2097, ErrorMessage = "ERRO A PROCESSAR RESPOSTA" };
+                return new POSSIBS_RemotePurchaseResponse { ErrorCode = PossibsResponse.ResponseProcessingError.ErrorCode, ErrorMessage = PossibsResponse.ResponseProcessingError.ErrorMessage };
             }
 
             return null;
@@ -378,8 +375,6 @@ namespace Pelrovio.Lib.Payments.POS_SIBS
         {
             try
             {
-                // Error codes from -2097 to -2099 here match those of PossibsResponse but are
-                // built inline.
                 Hashtable res = this.GetClient(timeoutSeconds + 5).EMISGetPendingPeriodsData();
 
                 if (res != null && res["result"] != null)
@@ -431,17 +426,17 @@ namespace Pelrovio.Lib.Payments.POS_SIBS
                     return ans;
                 }
 
-                return new POSSIBS_PendingAccountingPeriodsData { ErrorCode = -2099, ErrorMessage = "INVALID RESPONSE" };
+                return new POSSIBS_PendingAccountingPeriodsData { ErrorCode = PossibsResponse.InvalidResponse.ErrorCode, ErrorMessage = PossibsResponse.InvalidResponse.ErrorMessage };
             }
             catch (WebException ex)
             {
                 Tracer.TraceError(ex.Message);
-                return new POSSIBS_PendingAccountingPeriodsData { ErrorCode = -2098, ErrorMessage = "ERRO DE COMUNICAÇÃO" };
+                return new POSSIBS_PendingAccountingPeriodsData { ErrorCode = PossibsResponse.CommError.ErrorCode, ErrorMessage = PossibsResponse.CommError.ErrorMessage };
             }
             catch (Exception exc)
             {
                 Tracer.TraceException(exc);
-                return new POSSIBS_PendingAccountingPeriodsData { ErrorCode = -2097, ErrorMessage = "ERRO A PROCESSAR RESPOSTA" };
+                return new POSSIBS_PendingAccountingPeriodsData { ErrorCode = PossibsResponse.ResponseProcessingError.ErrorCode, ErrorMessage = PossibsResponse.ResponseProcessingError.ErrorMessage };
             }
         }
 
@@ -498,7 +493,7 @@ namespace Pelrovio.Lib.Payments.POS_SIBS
         {
             try
             {
-                var h = new Hashtable();
+                var request = new Hashtable();
                 var list = new ArrayList();
 
                 if (periods != null)
@@ -511,9 +506,9 @@ namespace Pelrovio.Lib.Payments.POS_SIBS
                     
                 // The files2erase list is always sent, and is empty when periods is null. The
                 // items are the identifiers given by the caller.
-                h["files2erase"] = list;
+                request["files2erase"] = list;
 
-                Hashtable res = this.GetClient(timeoutSeconds + 5).EMISErasePendingPeriodsData(h);
+                Hashtable res = this.GetClient(timeoutSeconds + 5).EMISErasePendingPeriodsData(request);
 
                 if (res != null && res["result"] != null)
                 {

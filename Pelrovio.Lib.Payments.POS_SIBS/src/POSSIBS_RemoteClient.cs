@@ -108,38 +108,38 @@ namespace Pelrovio.Lib.Payments.POS_SIBS
                             // placeholders together, so none of them is left half-parsed.
                             try
                             {
-                                const string dateKey = "Ident. TPA: ";
-                                int idx0 = remotePurchaseResponse.ClientReceipt.IndexOf(dateKey, StringComparison.Ordinal);
+                                const string tpaKey = "Ident. TPA: ";
+                                int tpaIndex = remotePurchaseResponse.ClientReceipt.IndexOf(tpaKey, StringComparison.Ordinal);
                                 // The TPA identifier is the 8 characters right after the key.
-                                remotePurchaseResponse.TpaNumber = idx0 < 0 ? string.Empty : remotePurchaseResponse.ClientReceipt.Substring(idx0 + dateKey.Length, 8);
+                                remotePurchaseResponse.TpaNumber = tpaIndex < 0 ? string.Empty : remotePurchaseResponse.ClientReceipt.Substring(tpaIndex + tpaKey.Length, 8);
                                 // The date and time text starts right after the 8-character TPA
                                 // identifier and runs up to "Per:".
-                                int s0 = idx0 + dateKey.Length + 8;
+                                int dateTimeStart = tpaIndex + tpaKey.Length + 8;
                                 const string periodKey = "Per:";
-                                int idx1 = remotePurchaseResponse.ClientReceipt.IndexOf(periodKey, StringComparison.Ordinal);
+                                int periodIndex = remotePurchaseResponse.ClientReceipt.IndexOf(periodKey, StringComparison.Ordinal);
                                 // The period number is the 3 characters after "Per:".
-                                remotePurchaseResponse.PeriodNumber = idx1 < 0 ? string.Empty : remotePurchaseResponse.ClientReceipt.Substring(idx1 + periodKey.Length, 3);
+                                remotePurchaseResponse.PeriodNumber = periodIndex < 0 ? string.Empty : remotePurchaseResponse.ClientReceipt.Substring(periodIndex + periodKey.Length, 3);
                                 // The receipt may label the transaction "Tra:" or "Tr:". The
                                 // longer label is tried first, and the value is the 3 characters
                                 // after whichever one matches.
                                 string trKey = "Tra:";
-                                int idx2 = remotePurchaseResponse.ClientReceipt.IndexOf(trKey, StringComparison.Ordinal);
-                                if (idx2 == -1)
+                                int transactionIndex = remotePurchaseResponse.ClientReceipt.IndexOf(trKey, StringComparison.Ordinal);
+                                if (transactionIndex == -1)
                                 {
                                     trKey = "Tr:";
-                                    idx2 = remotePurchaseResponse.ClientReceipt.IndexOf(trKey, StringComparison.Ordinal);
+                                    transactionIndex = remotePurchaseResponse.ClientReceipt.IndexOf(trKey, StringComparison.Ordinal);
                                 }
-                                remotePurchaseResponse.TransactionNumber = idx2 < 0 ? string.Empty : remotePurchaseResponse.ClientReceipt.Substring(idx2 + trKey.Length, 3);
+                                remotePurchaseResponse.TransactionNumber = transactionIndex < 0 ? string.Empty : remotePurchaseResponse.ClientReceipt.Substring(transactionIndex + trKey.Length, 3);
                                 // The slice is trimmed of newlines only. Spaces are kept, so the
                                 // offsets below count from the first character after the newlines.
-                                string str3 = remotePurchaseResponse.ClientReceipt.Substring(s0, idx1 - s0).Trim(new char[] { '\n' });
+                                string dateTime = remotePurchaseResponse.ClientReceipt.Substring(dateTimeStart, periodIndex - dateTimeStart).Trim(new char[] { '\n' });
                                 // The code expects the slice laid out as "YYYY?MM?DD??hh?mm?ss",
                                 // with separators at positions 4, 7, 10, 11, 14 and 17. Characters
                                 // 0-3, 5-6 and 8-9 give the date as YYYYMMDD.
-                                remotePurchaseResponse.TransactionDate = str3.Substring(0, 4) + str3.Substring(5, 2) + str3.Substring(8, 2);
+                                remotePurchaseResponse.TransactionDate = dateTime.Substring(0, 4) + dateTime.Substring(5, 2) + dateTime.Substring(8, 2);
                                 // Characters 12-13, 15-16 and 18-19 give the time as hhmmss. This
                                 // needs at least 20 characters after trimming.
-                                remotePurchaseResponse.TransactionTime = str3.Substring(12, 2) + str3.Substring(15, 2) + str3.Substring(18, 2);
+                                remotePurchaseResponse.TransactionTime = dateTime.Substring(12, 2) + dateTime.Substring(15, 2) + dateTime.Substring(18, 2);
                             }
                             catch
                             {
@@ -256,28 +256,28 @@ namespace Pelrovio.Lib.Payments.POS_SIBS
                             // Any out-of-range cut sets all five fields to zero placeholders.
                             try
                             {
-                                const string dateKey = "Ident. TPA: ";
-                                int idx0 = remoteRefundResponse.ClientReceipt.IndexOf(dateKey, StringComparison.Ordinal);
-                                remoteRefundResponse.TpaNumber = idx0 < 0 ? string.Empty : remoteRefundResponse.ClientReceipt.Substring(idx0 + dateKey.Length, 8);
-                                int s0 = idx0 + dateKey.Length + 8;
+                                const string tpaKey = "Ident. TPA: ";
+                                int tpaIndex = remoteRefundResponse.ClientReceipt.IndexOf(tpaKey, StringComparison.Ordinal);
+                                remoteRefundResponse.TpaNumber = tpaIndex < 0 ? string.Empty : remoteRefundResponse.ClientReceipt.Substring(tpaIndex + tpaKey.Length, 8);
+                                int dateTimeStart = tpaIndex + tpaKey.Length + 8;
                                 const string periodKey = "Per:";
-                                int idx1 = remoteRefundResponse.ClientReceipt.IndexOf(periodKey, StringComparison.Ordinal);
-                                remoteRefundResponse.PeriodNumber = idx1 < 0 ? string.Empty : remoteRefundResponse.ClientReceipt.Substring(idx1 + periodKey.Length, 3);
+                                int periodIndex = remoteRefundResponse.ClientReceipt.IndexOf(periodKey, StringComparison.Ordinal);
+                                remoteRefundResponse.PeriodNumber = periodIndex < 0 ? string.Empty : remoteRefundResponse.ClientReceipt.Substring(periodIndex + periodKey.Length, 3);
                                 // "Tra:" is tried before "Tr:". The transaction number is the 3
                                 // characters after whichever one matches.
                                 string trKey = "Tra:";
-                                int idx2 = remoteRefundResponse.ClientReceipt.IndexOf(trKey, StringComparison.Ordinal);
-                                if (idx2 == -1)
+                                int transactionIndex = remoteRefundResponse.ClientReceipt.IndexOf(trKey, StringComparison.Ordinal);
+                                if (transactionIndex == -1)
                                 {
                                     trKey = "Tr:";
-                                    idx2 = remoteRefundResponse.ClientReceipt.IndexOf(trKey, StringComparison.Ordinal);
+                                    transactionIndex = remoteRefundResponse.ClientReceipt.IndexOf(trKey, StringComparison.Ordinal);
                                 }
-                                remoteRefundResponse.TransactionNumber = idx2 < 0 ? string.Empty : remoteRefundResponse.ClientReceipt.Substring(idx2 + trKey.Length, 3);
+                                remoteRefundResponse.TransactionNumber = transactionIndex < 0 ? string.Empty : remoteRefundResponse.ClientReceipt.Substring(transactionIndex + trKey.Length, 3);
                                 // The date and time text lies between the end of the 8-character
                                 // TPA identifier and "Per:". Only newlines are trimmed from it.
-                                string str3 = remoteRefundResponse.ClientReceipt.Substring(s0, idx1 - s0).Trim(new char[] { '\n' });
-                                remoteRefundResponse.TransactionDate = str3.Substring(0, 4) + str3.Substring(5, 2) + str3.Substring(8, 2);
-                                remoteRefundResponse.TransactionTime = str3.Substring(12, 2) + str3.Substring(15, 2) + str3.Substring(18, 2);
+                                string dateTime = remoteRefundResponse.ClientReceipt.Substring(dateTimeStart, periodIndex - dateTimeStart).Trim(new char[] { '\n' });
+                                remoteRefundResponse.TransactionDate = dateTime.Substring(0, 4) + dateTime.Substring(5, 2) + dateTime.Substring(8, 2);
+                                remoteRefundResponse.TransactionTime = dateTime.Substring(12, 2) + dateTime.Substring(15, 2) + dateTime.Substring(18, 2);
                             }
                             catch
                             {
@@ -385,27 +385,27 @@ namespace Pelrovio.Lib.Payments.POS_SIBS
                             // Any out-of-range cut sets all five fields to zero placeholders.
                             try
                             {
-                                const string dateKey = "Ident. TPA: ";
-                                int idx0 = remotePayServicesResponse.ClientReceipt.IndexOf(dateKey, StringComparison.Ordinal);
-                                remotePayServicesResponse.TpaNumber = idx0 < 0 ? string.Empty : remotePayServicesResponse.ClientReceipt.Substring(idx0 + dateKey.Length, 8);
-                                int s0 = idx0 + dateKey.Length + 8;
+                                const string tpaKey = "Ident. TPA: ";
+                                int tpaIndex = remotePayServicesResponse.ClientReceipt.IndexOf(tpaKey, StringComparison.Ordinal);
+                                remotePayServicesResponse.TpaNumber = tpaIndex < 0 ? string.Empty : remotePayServicesResponse.ClientReceipt.Substring(tpaIndex + tpaKey.Length, 8);
+                                int dateTimeStart = tpaIndex + tpaKey.Length + 8;
                                 const string periodKey = "Per:";
-                                int idx1 = remotePayServicesResponse.ClientReceipt.IndexOf(periodKey, StringComparison.Ordinal);
-                                remotePayServicesResponse.PeriodNumber = idx1 < 0 ? string.Empty : remotePayServicesResponse.ClientReceipt.Substring(idx1 + periodKey.Length, 3);
+                                int periodIndex = remotePayServicesResponse.ClientReceipt.IndexOf(periodKey, StringComparison.Ordinal);
+                                remotePayServicesResponse.PeriodNumber = periodIndex < 0 ? string.Empty : remotePayServicesResponse.ClientReceipt.Substring(periodIndex + periodKey.Length, 3);
                                 string trKey = "Tra:";
-                                int idx2 = remotePayServicesResponse.ClientReceipt.IndexOf(trKey, StringComparison.Ordinal);
-                                if (idx2 == -1)
+                                int transactionIndex = remotePayServicesResponse.ClientReceipt.IndexOf(trKey, StringComparison.Ordinal);
+                                if (transactionIndex == -1)
                                 {
                                     trKey = "Tr:";
-                                    idx2 = remotePayServicesResponse.ClientReceipt.IndexOf(trKey, StringComparison.Ordinal);
+                                    transactionIndex = remotePayServicesResponse.ClientReceipt.IndexOf(trKey, StringComparison.Ordinal);
                                 }
-                                remotePayServicesResponse.TransactionNumber = idx2 < 0 ? string.Empty : remotePayServicesResponse.ClientReceipt.Substring(idx2 + trKey.Length, 3);
+                                remotePayServicesResponse.TransactionNumber = transactionIndex < 0 ? string.Empty : remotePayServicesResponse.ClientReceipt.Substring(transactionIndex + trKey.Length, 3);
                                 // The date and time text is expected as "YYYY?MM?DD??hh?mm?ss"
                                 // after newlines are trimmed. It must be at least 20 characters
                                 // long.
-                                string str3 = remotePayServicesResponse.ClientReceipt.Substring(s0, idx1 - s0).Trim(new char[] { '\n' });
-                                remotePayServicesResponse.TransactionDate = str3.Substring(0, 4) + str3.Substring(5, 2) + str3.Substring(8, 2);
-                                remotePayServicesResponse.TransactionTime = str3.Substring(12, 2) + str3.Substring(15, 2) + str3.Substring(18, 2);
+                                string dateTime = remotePayServicesResponse.ClientReceipt.Substring(dateTimeStart, periodIndex - dateTimeStart).Trim(new char[] { '\n' });
+                                remotePayServicesResponse.TransactionDate = dateTime.Substring(0, 4) + dateTime.Substring(5, 2) + dateTime.Substring(8, 2);
+                                remotePayServicesResponse.TransactionTime = dateTime.Substring(12, 2) + dateTime.Substring(15, 2) + dateTime.Substring(18, 2);
                             }
                             catch
                             {
@@ -681,8 +681,8 @@ namespace Pelrovio.Lib.Payments.POS_SIBS
                     // This covers both a null reply and a reply without "result".
                     return new POSSIBS_PendingAccountingPeriodsData()
                     {
-                        ErrorCode = -2099,
-                        ErrorMessage = "INVALID RESPONSE"
+                        ErrorCode = PossibsResponse.InvalidResponse.ErrorCode,
+                        ErrorMessage = PossibsResponse.InvalidResponse.ErrorMessage
                     };
                 }
             }
@@ -691,8 +691,8 @@ namespace Pelrovio.Lib.Payments.POS_SIBS
                 Tracer.TraceError(wex.Message);
                 return new POSSIBS_PendingAccountingPeriodsData()
                 {
-                    ErrorCode = -2098,
-                    ErrorMessage = "ERRO DE COMUNICAÇÃO"
+                    ErrorCode = PossibsResponse.CommError.ErrorCode,
+                    ErrorMessage = PossibsResponse.CommError.ErrorMessage
                 };
             }
             catch (Exception ex)
@@ -701,8 +701,8 @@ namespace Pelrovio.Lib.Payments.POS_SIBS
 
                 return new POSSIBS_PendingAccountingPeriodsData()
                 {
-                    ErrorCode = -2097,
-                    ErrorMessage = "ERRO A PROCESSAR RESPOSTA"
+                    ErrorCode = PossibsResponse.ResponseProcessingError.ErrorCode,
+                    ErrorMessage = PossibsResponse.ResponseProcessingError.ErrorMessage
                 };
             }
 
