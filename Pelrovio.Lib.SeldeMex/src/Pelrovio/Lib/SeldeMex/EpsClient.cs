@@ -82,7 +82,7 @@ namespace Pelrovio.Lib.SeldeMex
 
         #endregion
 
-        #region ...
+        #region XML-RPC LOG
 
         private static void xmlrpc_log(string message, LogLevel level)
         {
@@ -321,8 +321,8 @@ namespace Pelrovio.Lib.SeldeMex
                         "\n{3}" +
                         "\n{1}" +
                         "\n{0}",
-                        "************************************************************************",
-                        "------------------------------------------------------------------------",
+                        Tracer.SeparatorAsterisk,
+                        Tracer.Separator,
                         Json.ToJsonPretty(payload.Payload as PurchaseData),
                         Json.ToJsonPretty(new CardServiceResponseEventArgs(payload.PayloadResponse as string)),
                         payload.Type);
@@ -483,16 +483,16 @@ namespace Pelrovio.Lib.SeldeMex
 
                 mbwayClient.EvtAdvice -= mbWayClient_EvtAdvice;
 
-                CardServiceResponseEventArgs declaration = new CardServiceResponseEventArgs();
+                CardServiceResponseEventArgs cardServiceResponse = new CardServiceResponseEventArgs();
 
                 if (response.ErrorCode == EMbWayError.Ok)
                 {
-                    declaration.ErrorCode = 0;
-                    declaration.ErrorMessage = "AUTORIZAÇÃO EFECTUADA";
+                    cardServiceResponse.ErrorCode = 0;
+                    cardServiceResponse.ErrorMessage = "AUTORIZAÇÃO EFECTUADA";
 
                     // The issuer code is fixed for every MB WAY response. The outdoor position is
                     // reported as the customer code.
-                    declaration.ClientData = new ClientData
+                    cardServiceResponse.ClientData = new ClientData
                     {
                         CardPan = "",
                         CardIssuerCode = "9600",
@@ -508,7 +508,7 @@ namespace Pelrovio.Lib.SeldeMex
                     // The MB WAY merchant operation ID is reported in the Stan field. The cancel
                     // and financial-advice handlers read the same value back from
                     // OriginalTransaction.Stan.
-                    declaration.FepTransactionData = new FepTransactionData
+                    cardServiceResponse.FepTransactionData = new FepTransactionData
                     {
                         Batch = "",
                         Stan = response.AuthorizationResponse.MechantOperationId,
@@ -522,12 +522,12 @@ namespace Pelrovio.Lib.SeldeMex
                     // Encoding.Default, the system ANSI code page, and then converted to Base64.
                     // On success it holds plain text. Callers must use ErrorCode to tell which
                     // form they received.
-                    declaration.ErrorCode = (int) response.ErrorCode;
-                    declaration.ErrorMessage =
+                    cardServiceResponse.ErrorCode = (int) response.ErrorCode;
+                    cardServiceResponse.ErrorMessage =
                         Convert.ToBase64String(Encoding.Default.GetBytes(response.ErrorDescription));
                 }
 
-                payload.PayloadResponse = Json.ToJson(declaration);
+                payload.PayloadResponse = Json.ToJson(cardServiceResponse);
 
 
                 Tracer.TraceInfo(
@@ -537,8 +537,8 @@ namespace Pelrovio.Lib.SeldeMex
                     "{1}\nRESPONSE\n" +
                     "{1}\n{3}\n" +
                     "{1}\n{0}",
-                    "************************************************************************",
-                    "------------------------------------------------------------------------",
+                    Tracer.SeparatorAsterisk,
+                    Tracer.Separator,
                     Json.ToJsonPretty(payload.Payload as PurchaseData),
                     Json.ToJsonPretty(new CardServiceResponseEventArgs(payload.PayloadResponse as string)),
                     payload.Type);
@@ -588,14 +588,14 @@ namespace Pelrovio.Lib.SeldeMex
 
                 mbwayClient.EvtAdvice -= mbWayClient_EvtAdvice;
 
-                CardServiceResponseEventArgs declaration = new CardServiceResponseEventArgs();
+                CardServiceResponseEventArgs cardServiceResponse = new CardServiceResponseEventArgs();
 
                 if (response.ErrorCode == EMbWayError.Ok)
                 {
-                    declaration.ErrorCode = 0;
-                    declaration.ErrorMessage = "AUTORIZAÇÃO CANCELADA COM SUCESSO";
+                    cardServiceResponse.ErrorCode = 0;
+                    cardServiceResponse.ErrorMessage = "AUTORIZAÇÃO CANCELADA COM SUCESSO";
 
-                    declaration.ClientData = new ClientData
+                    cardServiceResponse.ClientData = new ClientData
                     {
                         CardPan = "",
                         CardIssuerCode = "9600",
@@ -608,7 +608,7 @@ namespace Pelrovio.Lib.SeldeMex
                         CustomerCode = baseServiceRequest.PosData.OutdoorPosition
                     };
 
-                    declaration.FepTransactionData = new FepTransactionData
+                    cardServiceResponse.FepTransactionData = new FepTransactionData
                     {
                         Batch = "",
                         Stan = response.MechantOperationId,
@@ -618,12 +618,12 @@ namespace Pelrovio.Lib.SeldeMex
                 }
                 else
                 {
-                    declaration.ErrorCode = (int) response.ErrorCode;
-                    declaration.ErrorMessage =
+                    cardServiceResponse.ErrorCode = (int) response.ErrorCode;
+                    cardServiceResponse.ErrorMessage =
                         Convert.ToBase64String(Encoding.Default.GetBytes(response.Message));
                 }
 
-                payload.PayloadResponse = Json.ToJson(declaration);
+                payload.PayloadResponse = Json.ToJson(cardServiceResponse);
 
                 Tracer.TraceInfo(
                     "\n{0}\n***** ({4}) *****\n" +
@@ -632,8 +632,8 @@ namespace Pelrovio.Lib.SeldeMex
                     "{1}\nRESPONSE\n" +
                     "{1}\n{3}\n" +
                     "{1}\n{0}",
-                    "************************************************************************",
-                    "------------------------------------------------------------------------",
+                    Tracer.SeparatorAsterisk,
+                    Tracer.Separator,
                     Json.ToJsonPretty(payload.Payload as PurchaseData),
                     Json.ToJsonPretty(new CardServiceResponseEventArgs(payload.PayloadResponse as string)),
                     payload.Type);
@@ -680,14 +680,14 @@ namespace Pelrovio.Lib.SeldeMex
 
                 mbwayClient.EvtAdvice -= mbWayClient_EvtAdvice;
 
-                CardServiceResponseEventArgs declaration = new CardServiceResponseEventArgs();
+                CardServiceResponseEventArgs cardServiceResponse = new CardServiceResponseEventArgs();
 
                 if (response.ErrorCode == EMbWayError.Ok)
                 {
-                    declaration.ErrorCode = 0;
-                    declaration.ErrorMessage = "PAGAMENTO APÓS AUTORIZAÇÃO COM SUCESSO";
+                    cardServiceResponse.ErrorCode = 0;
+                    cardServiceResponse.ErrorMessage = "PAGAMENTO APÓS AUTORIZAÇÃO COM SUCESSO";
 
-                    declaration.ClientData = new ClientData
+                    cardServiceResponse.ClientData = new ClientData
                     {
                         CardPan = "",
                         CardIssuerCode = "9600",
@@ -700,7 +700,7 @@ namespace Pelrovio.Lib.SeldeMex
                         CustomerCode = baseServiceRequest.PosData.OutdoorPosition
                     };
 
-                    declaration.FepTransactionData = new FepTransactionData
+                    cardServiceResponse.FepTransactionData = new FepTransactionData
                     {
                         Batch = "",
                         Stan = response.MechantOperationId,
@@ -710,12 +710,12 @@ namespace Pelrovio.Lib.SeldeMex
                 }
                 else
                 {
-                    declaration.ErrorCode = (int) response.ErrorCode;
-                    declaration.ErrorMessage =
+                    cardServiceResponse.ErrorCode = (int) response.ErrorCode;
+                    cardServiceResponse.ErrorMessage =
                         Convert.ToBase64String(Encoding.Default.GetBytes(response.Message));
                 }
 
-                payload.PayloadResponse = Json.ToJson(declaration);
+                payload.PayloadResponse = Json.ToJson(cardServiceResponse);
                 Tracer.TraceInfo(
                     "\n{0}\n***** ({4}) *****\n" +
                     "{0}\nREQUEST\n" +
@@ -723,8 +723,8 @@ namespace Pelrovio.Lib.SeldeMex
                     "{1}\nRESPONSE\n" +
                     "{1}\n{3}\n" +
                     "{1}\n{0}",
-                    "************************************************************************",
-                    "------------------------------------------------------------------------",
+                    Tracer.SeparatorAsterisk,
+                    Tracer.Separator,
                     Json.ToJsonPretty(payload.Payload as PurchaseData),
                     Json.ToJsonPretty(new CardServiceResponseEventArgs(payload.PayloadResponse as string)),
                     payload.Type);
@@ -1009,9 +1009,9 @@ namespace Pelrovio.Lib.SeldeMex
         {
             try
             {
-                Tracer.TraceInfo("========================================================================");
-                Tracer.TraceInfo("INITIALIZE START", "========================================================================");
-                Tracer.TraceInfo("========================================================================");
+                Tracer.TraceInfo(Tracer.SeparatorEqual);
+                Tracer.TraceInfo("INITIALIZE START");
+                Tracer.TraceInfo(Tracer.SeparatorEqual);
                 Tracer.TraceInfo("Initialization data: {0}",
                     intializationData != null ? intializationData.ToString() : "NULL");
 
@@ -1054,9 +1054,9 @@ namespace Pelrovio.Lib.SeldeMex
                 return false;
             }
 
-            Tracer.TraceInfo("========================================================================");
-            Tracer.TraceInfo("INITIALIZE COMPLETED", "========================================================================");
-            Tracer.TraceInfo("========================================================================");
+            Tracer.TraceInfo(Tracer.SeparatorEqual);
+            Tracer.TraceInfo("INITIALIZE COMPLETED");
+            Tracer.TraceInfo(Tracer.SeparatorEqual);
             return true;
         }
 
@@ -1069,20 +1069,20 @@ namespace Pelrovio.Lib.SeldeMex
         /// </summary>
         private static void LogOperationBanner(string banner, string request)
         {
-            Tracer.TraceInfo("========================================================================");
+            Tracer.TraceInfo(Tracer.SeparatorEqual);
             Tracer.TraceInfo(banner);
-            Tracer.TraceInfo("========================================================================");
+            Tracer.TraceInfo(Tracer.SeparatorEqual);
             Tracer.TraceInfo(request);
         }
 
-        private static void LogOperationBannerStart(string str1, string str2, string request)
+        private static void LogOperationBannerStart(string operation, string requestType, string request)
         {
-            LogOperationBanner($"START --> ({str1}:{str2})", request);
+            LogOperationBanner($"START --> ({operation}:{requestType})", request);
         }
 
-        private static void LogOperationBannerComplete(string str1, string str2, string request)
+        private static void LogOperationBannerComplete(string operation, string requestType, string request)
         {
-            LogOperationBanner($"END --> ({str1}:{str2})", request);
+            LogOperationBanner($"END --> ({operation}:{requestType})", request);
         }
         #endregion
 
