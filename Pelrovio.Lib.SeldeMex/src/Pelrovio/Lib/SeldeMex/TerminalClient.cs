@@ -162,11 +162,9 @@ namespace Pelrovio.Lib.SeldeMex
                 var serviceRequest = new
                     TerminalServiceRequest(_localUri, request);
                 Tracer.TraceInfo("\n{0}\nSending CardServiceRequest to terminal\n{0}\n{1}\n{0}",
-                    new string('*', 72), serviceRequest.ToJsonPretty());
+                    Tracer.SeparatorAsterisk, serviceRequest.ToJsonPretty());
                 var terminal = GetClient(timeoutSeconds);
-                var result = terminal.CardServiceRequest(serviceRequest.ToJson());
-
-                return result;
+                return terminal.CardServiceRequest(serviceRequest.ToJson());
             }
             catch (WebException ex)
             {
@@ -206,11 +204,9 @@ namespace Pelrovio.Lib.SeldeMex
                 var serviceRequest = new
                     TerminalServiceRequest(_localUri, request);
                 Tracer.TraceInfo("\n{0}\nSending GalpFrotaCardAuthorization to terminal\n{0}\n{1}\n{0}",
-                    new string('*', 72), serviceRequest.ToJsonPretty());
+                    Tracer.SeparatorAsterisk, serviceRequest.ToJsonPretty());
                 var terminal = GetClient(timeoutSeconds);
-                var result = terminal.GalpFrotaCardAuthorization(serviceRequest.ToJson());
-
-                return result;
+                return terminal.GalpFrotaCardAuthorization(serviceRequest.ToJson());
             }
             catch (WebException ex)
             {
@@ -243,7 +239,7 @@ namespace Pelrovio.Lib.SeldeMex
                 var serviceRequest = new  
                     TerminalServiceRequest(_localUri, request);
                 Tracer.TraceInfo("\n{0}\nSending GalpFrotaPurchase to terminal\n{0}\n{1}\n{0}",
-                    new string('*', 72), serviceRequest.ToJsonPretty());
+                    Tracer.SeparatorAsterisk, serviceRequest.ToJsonPretty());
                 var terminal = GetClient(timeoutSeconds);
                 var result = terminal.GalpFrotaPurchase(serviceRequest.ToJson());
 
@@ -283,9 +279,7 @@ namespace Pelrovio.Lib.SeldeMex
                 // A new remote client is created on each call, so timeoutSeconds is passed with
                 // this call rather than taken from the cached client.
                 var terminal = new GalpFrota_RemoteClient(ServerUri);
-                var result = terminal.GalpFrota_ClosePeriod(timeoutSeconds);
-
-                return result;
+                return terminal.GalpFrota_ClosePeriod(timeoutSeconds);
             }
             catch (WebException ex)
             {
@@ -306,9 +300,7 @@ namespace Pelrovio.Lib.SeldeMex
             try
             {
                 var terminal = new GalpFrota_RemoteClient(ServerUri);
-                var result = terminal.GalpFrota_OpenPeriod(timeoutSeconds);
-
-                return result;
+                return terminal.GalpFrota_OpenPeriod(timeoutSeconds);
             }
             catch (WebException ex)
             {
@@ -335,11 +327,9 @@ namespace Pelrovio.Lib.SeldeMex
                 var serviceRequest = new
                 TerminalServiceRequest(_localUri, request);
                 Tracer.TraceInfo("\n{0}\nSending InterMarcheGalittPurchase to terminal\n{0}\n{1}\n{0}",
-                new string('*', 72), serviceRequest.ToJsonPretty());
+                Tracer.SeparatorAsterisk, serviceRequest.ToJsonPretty());
                 var terminal = GetClient(timeoutSeconds);
-                var result = terminal.InterMarcheGalittPurchase(serviceRequest.ToJson());
-
-                return result;
+                return terminal.InterMarcheGalittPurchase(serviceRequest.ToJson());
             }
             catch (WebException ex)
             {
@@ -369,11 +359,9 @@ namespace Pelrovio.Lib.SeldeMex
                 var serviceRequest = new
                     TerminalServiceRequest(_localUri, request);
                 Tracer.TraceInfo("\n{0}\nSending CardServiceRequest to terminal\n{0}\n{1}\n{0}",
-                    new string('*', 72), serviceRequest.ToJsonPretty());
+                    Tracer.SeparatorAsterisk, serviceRequest.ToJsonPretty());
                 var terminal = GetClient(timeoutSeconds);
-                var result = terminal.PrioCardPurchase(serviceRequest.ToJson());
-
-                return result;
+                return terminal.PrioCardPurchase(serviceRequest.ToJson());
             }
             catch (WebException ex)
             {
@@ -404,11 +392,9 @@ namespace Pelrovio.Lib.SeldeMex
                 var serviceRequest = new
                     TerminalServiceRequest(_localUri, request);
                 Tracer.TraceInfo("\n{0}\nSending CardServiceRequest to terminal\n{0}\n{1}\n{0}",
-                    new string('*', 72), serviceRequest.ToJsonPretty());
+                    Tracer.SeparatorAsterisk, serviceRequest.ToJsonPretty());
                 var terminal = GetClient(timeoutSeconds);
-                var result = terminal.LocalCreditPurchase(serviceRequest.ToJson());
-
-                return result;
+                return terminal.LocalCreditPurchase(serviceRequest.ToJson());
             }
             catch (WebException ex)
             {
@@ -439,7 +425,7 @@ namespace Pelrovio.Lib.SeldeMex
                 var serviceRequest = new
                     TerminalServiceRequest(_localUri, request);
                 Tracer.TraceInfo("\n{0}\nSending CardServiceRequest to terminal\n{0}\n{1}\n{0}",
-                    new string('*', 72), serviceRequest.ToJsonPretty());
+                    Tracer.SeparatorAsterisk, serviceRequest.ToJsonPretty());
                 var terminal = GetClient(timeoutSeconds);
 
                 // The JSON goes out as UTF-8 bytes rather than a string. The byte reply is decoded
@@ -483,7 +469,7 @@ namespace Pelrovio.Lib.SeldeMex
                 var serviceRequest = new
                     TerminalServiceRequest(_localUri, request);
                 Tracer.TraceInfo("\n{0}\nSending CardServiceRequest to terminal\n{0}\n{1}\n{0}",
-                    new string('*', 72), serviceRequest.ToJsonPretty());
+                    Tracer.SeparatorAsterisk, serviceRequest.ToJsonPretty());
                 var terminal = GetClient(timeoutSeconds);
 
                 // Same byte encoding and plain-text marking as in MbWayPurchase.
@@ -522,7 +508,7 @@ namespace Pelrovio.Lib.SeldeMex
                 var serviceRequest = new
                     TerminalServiceRequest(_localUri, request);
                 Tracer.TraceInfo("\n{0}\nSending CardServiceRequest to terminal\n{0}\n{1}\n{0}",
-                    new string('*', 72), serviceRequest.ToJsonPretty());
+                    Tracer.SeparatorAsterisk, serviceRequest.ToJsonPretty());
                 var terminal = GetClient(timeoutSeconds);
 
                 // Same byte encoding and plain-text marking as in MbWayPurchase.
@@ -559,9 +545,7 @@ namespace Pelrovio.Lib.SeldeMex
             try
             {
                 var terminal = new POSEMIS_RemoteClient(ServerUri);
-                var result = terminal.POSEMIS_CloseAccountingPeriod(timeoutSeconds);
-
-                return result;
+                return terminal.POSEMIS_CloseAccountingPeriod(timeoutSeconds);
             }
             catch (WebException ex)
             {
@@ -588,9 +572,7 @@ namespace Pelrovio.Lib.SeldeMex
             try
             {
                 var terminal = new POSEMIS_RemoteClient(ServerUri);
-                var result = terminal.POSEMIS_GetPendingAccountingPeriods(timeoutSeconds);
-
-                return result;
+                return terminal.POSEMIS_GetPendingAccountingPeriods(timeoutSeconds);
             }
             catch (WebException ex)
             {
@@ -619,8 +601,8 @@ namespace Pelrovio.Lib.SeldeMex
 
                 // The remote call may return something other than PossibsCheckPeriodStateData.
                 // FromError converts that result, so callers always receive this type.
-                if (result is PossibsCheckPeriodStateData)
-                    return result as PossibsCheckPeriodStateData;
+                if (result is PossibsCheckPeriodStateData periodState)
+                    return periodState;
                 return PossibsCheckPeriodStateData.FromError(result);
             }
             catch (WebException ex)
@@ -646,9 +628,7 @@ namespace Pelrovio.Lib.SeldeMex
             try
             {
                 var terminal = new POSEMIS_RemoteClient(ServerUri);
-                var result = terminal.POSEMIS_ErasePendingAccountingPeriodsData(periods2Erase, timeoutSeconds);
-
-                return result;
+                return terminal.POSEMIS_ErasePendingAccountingPeriodsData(periods2Erase, timeoutSeconds);
             }
             catch (WebException ex)
             {
@@ -673,9 +653,7 @@ namespace Pelrovio.Lib.SeldeMex
             try
             {
                 var terminal = new POSEMIS_RemoteClient(ServerUri);
-                var result = terminal.POSEMIS_OpenAccountingPeriod(timeoutSeconds);
-
-                return result;
+                return terminal.POSEMIS_OpenAccountingPeriod(timeoutSeconds);
             }
             catch (WebException ex)
             {
@@ -878,9 +856,7 @@ namespace Pelrovio.Lib.SeldeMex
             try
             {
                 var terminal = new POSSIBS_RemoteClient(ServerUri);
-                var result = terminal.POSSIBS_CloseAccountingPeriod(timeoutSeconds);
-
-                return result;
+                return terminal.POSSIBS_CloseAccountingPeriod(timeoutSeconds);
             }
             catch (WebException ex)
             {
@@ -905,9 +881,7 @@ namespace Pelrovio.Lib.SeldeMex
             try
             {
                 var terminal = new POSSIBS_RemoteClient(ServerUri);
-                var result = terminal.POSSIBS_GetPendingAccountingPeriods(timeoutSeconds);
-
-                return result;
+                return terminal.POSSIBS_GetPendingAccountingPeriods(timeoutSeconds);
             }
             catch (WebException ex)
             {
@@ -936,8 +910,8 @@ namespace Pelrovio.Lib.SeldeMex
 
                 // Same conversion as in CheckEMISPeriodState: a result of another type goes
                 // through FromError.
-                if (result is PossibsCheckPeriodStateData)
-                    return result as PossibsCheckPeriodStateData;
+                if (result is PossibsCheckPeriodStateData periodState)
+                    return periodState;
                 return PossibsCheckPeriodStateData.FromError(result);
             }
             catch (WebException ex)
@@ -963,9 +937,7 @@ namespace Pelrovio.Lib.SeldeMex
             try
             {
                 var terminal = new POSSIBS_RemoteClient(ServerUri);
-                var result = terminal.POSSIBS_ErasePendingAccountingPeriodsData(periods2Erase, timeoutSeconds);
-
-                return result;
+                return terminal.POSSIBS_ErasePendingAccountingPeriodsData(periods2Erase, timeoutSeconds);
             }
             catch (WebException ex)
             {
@@ -990,9 +962,7 @@ namespace Pelrovio.Lib.SeldeMex
             try
             {
                 var terminal = new POSSIBS_RemoteClient(ServerUri);
-                var result = terminal.POSSIBS_OpenAccountingPeriod(timeoutSeconds);
-
-                return result;
+                return terminal.POSSIBS_OpenAccountingPeriod(timeoutSeconds);
             }
             catch (WebException ex)
             {
