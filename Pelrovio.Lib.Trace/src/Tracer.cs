@@ -106,7 +106,7 @@ namespace Pelrovio.Lib.Trace
         private const string TraceOpiFct = "TraceOPI";
         private const string TraceCfgFct = "TraceCfg";
         private const string TraceFccFct = "TraceFcc";
-        private const string TraceFccJrn = "TraceJrn";
+        private const string TraceJrnFct = "TraceJrn";
 
         /// <summary>
         /// Minus one means the frame index has not been worked out yet; any trace method except

@@ -8,7 +8,7 @@ namespace Pelrovio.Lib.SeldeMex
     /// </summary>
     internal class DeviceFunctionResponse
     {
-        #region Gloval Objects
+        #region Global Objects
 
         public static DeviceFunctionResponse OperationException
         {
