@@ -4,7 +4,8 @@ using Xunit;
 namespace Pelrovio.Tests
 {
     /// <summary>
-    /// The EMIS jobs through POSEMIS_RemoteClient, against the terminal service stand-in.
+    /// EMIS purchase, Agile verification and period operations through POSEMIS_RemoteClient,
+    /// against the terminal service stand-in.
     /// </summary>
     public class EmisTests
     {

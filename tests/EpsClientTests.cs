@@ -11,7 +11,7 @@ using Xunit;
 namespace Pelrovio.Tests
 {
     /// <summary>
-    /// The SIBS jobs through EpsClient and its events, against the terminal service stand-in.
+    /// The SIBS requests through EpsClient and its events, against the terminal service stand-in.
     /// </summary>
     public class EpsClientTests
     {

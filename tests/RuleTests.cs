@@ -22,7 +22,7 @@ namespace Pelrovio.Tests
     }
 
     /// <summary>
-    /// The rules the jobs rest on.
+    /// The rules the requests rest on: amounts, receipts, replies and failures.
     /// </summary>
     public class RuleTests
     {
