@@ -449,9 +449,9 @@ namespace Pelrovio.Lib.SeldeMex
         {
             try
             {
-                PurchaseData baseServiceRequest = payload.Payload as PurchaseData;
+                PurchaseData purchaseRequest = payload.Payload as PurchaseData;
 
-                if (baseServiceRequest == null)
+                if (purchaseRequest == null)
                 {
                     Tracer.TraceError("Invalid System Request Payload. Unable to decode to PurchaseData");
                     payload.PayloadResponse = Json.ToJson(new CardServiceResponseEventArgs
@@ -476,9 +476,9 @@ namespace Pelrovio.Lib.SeldeMex
                 MbWayAuthorization
                     response =
                         mbwayClient.Authorization(
-                            baseServiceRequest.PosData.OutdoorPosition,
-                            baseServiceRequest.TotalAmount.Value,
-                            baseServiceRequest.TotalAmount.Description,
+                            purchaseRequest.PosData.OutdoorPosition,
+                            purchaseRequest.TotalAmount.Value,
+                            purchaseRequest.TotalAmount.Description,
                             Math.Max(60*1000, payload.Timeout));
 
                 mbwayClient.EvtAdvice -= mbWayClient_EvtAdvice;
@@ -502,7 +502,7 @@ namespace Pelrovio.Lib.SeldeMex
                         ClientName = "",
                         LicensePlate = "",
                         CardHolder = "",
-                        CustomerCode = baseServiceRequest.PosData.OutdoorPosition
+                        CustomerCode = purchaseRequest.PosData.OutdoorPosition
                     };
 
                     // The MB WAY merchant operation ID is reported in the Stan field. The cancel
@@ -555,9 +555,9 @@ namespace Pelrovio.Lib.SeldeMex
         {
             try
             {
-                PurchaseData baseServiceRequest = payload.Payload as PurchaseData;
+                PurchaseData purchaseRequest = payload.Payload as PurchaseData;
 
-                if (baseServiceRequest == null)
+                if (purchaseRequest == null)
                 {
                     Tracer.TraceError("Invalid System Request Payload. Unable to decode to PurchaseData");
                     payload.PayloadResponse = Json.ToJson(new CardServiceResponseEventArgs
@@ -579,11 +579,11 @@ namespace Pelrovio.Lib.SeldeMex
                 MbWayFinancialAdviceResponse
                     response =
                         mbwayClient.CancelAuthorization(
-                            baseServiceRequest.PosData.OutdoorPosition,
-                            baseServiceRequest.TotalAmount.Value,
-                            baseServiceRequest.TotalAmount.OriginalAmount,
-                            baseServiceRequest.OriginalTransaction.Stan,
-                            baseServiceRequest.TotalAmount.Description,
+                            purchaseRequest.PosData.OutdoorPosition,
+                            purchaseRequest.TotalAmount.Value,
+                            purchaseRequest.TotalAmount.OriginalAmount,
+                            purchaseRequest.OriginalTransaction.Stan,
+                            purchaseRequest.TotalAmount.Description,
                             Math.Max(10*1000, payload.Timeout));
 
                 mbwayClient.EvtAdvice -= mbWayClient_EvtAdvice;
@@ -605,7 +605,7 @@ namespace Pelrovio.Lib.SeldeMex
                         ClientName = "",
                         LicensePlate = "",
                         CardHolder = "",
-                        CustomerCode = baseServiceRequest.PosData.OutdoorPosition
+                        CustomerCode = purchaseRequest.PosData.OutdoorPosition
                     };
 
                     cardServiceResponse.FepTransactionData = new FepTransactionData
@@ -650,9 +650,9 @@ namespace Pelrovio.Lib.SeldeMex
         {
             try
             {
-                PurchaseData baseServiceRequest = payload.Payload as PurchaseData;
+                PurchaseData purchaseRequest = payload.Payload as PurchaseData;
 
-                if (baseServiceRequest == null)
+                if (purchaseRequest == null)
                 {
                     Tracer.TraceError("Invalid System Request Payload. Unable to decode to PurchaseData");
                     payload.PayloadResponse = Json.ToJson(new CardServiceResponseEventArgs
@@ -671,11 +671,11 @@ namespace Pelrovio.Lib.SeldeMex
                 MbWayFinancialAdviceResponse
                     response =
                         mbwayClient.FinancialAdvice(
-                            baseServiceRequest.PosData.OutdoorPosition,
-                            baseServiceRequest.TotalAmount.Value,
-                            baseServiceRequest.TotalAmount.OriginalAmount,
-                            baseServiceRequest.OriginalTransaction.Stan,
-                            baseServiceRequest.TotalAmount.Description,
+                            purchaseRequest.PosData.OutdoorPosition,
+                            purchaseRequest.TotalAmount.Value,
+                            purchaseRequest.TotalAmount.OriginalAmount,
+                            purchaseRequest.OriginalTransaction.Stan,
+                            purchaseRequest.TotalAmount.Description,
                             Math.Max(10*1000, payload.Timeout));
 
                 mbwayClient.EvtAdvice -= mbWayClient_EvtAdvice;
@@ -697,7 +697,7 @@ namespace Pelrovio.Lib.SeldeMex
                         ClientName = "",
                         LicensePlate = "",
                         CardHolder = "",
-                        CustomerCode = baseServiceRequest.PosData.OutdoorPosition
+                        CustomerCode = purchaseRequest.PosData.OutdoorPosition
                     };
 
                     cardServiceResponse.FepTransactionData = new FepTransactionData
